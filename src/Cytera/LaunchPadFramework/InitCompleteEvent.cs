@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Cytera.LaunchPadFramework
+{
+    /// <summary>
+    /// Signals Completion of all InitActions .
+    /// </summary>
+    public class InitCompleteEvent : BaseEvent
+    {
+    }
+}
