@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Cytera.LaunchPadFramework.Utility.Algorithms ;
-using Cytera.LaunchPadFramework.Utility.Debugger ;
 
 namespace Cytera.LaunchPadFramework
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Cytera.MobileNetwork;
-using Cytera.Utils;
 using UnityEngine;
 
 namespace Cytera.LaunchPadFramework

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Cytera.MobileNetwork;
-using Cytera.Utils;
 using UnityEngine;
 
 namespace Cytera.LaunchPadFramework
