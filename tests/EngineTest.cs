@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using Cytera.LaunchPadFramework;
+using Cytera.MobileNetwork;
 using UnityEngine;
 using Xunit;
 
@@ -22,5 +27,32 @@ public abstract class EngineTest
 		gameObject = new GameObject(name);
 		gameObject.SetActive(false);
 		return gameObject.AddComponent<T>();
+	}
+}
+
+/// <summary>
+/// A Configurator in Service and a logger read from it; what reaches the device console
+/// (standard output) and Debug is captured.
+/// </summary>
+public abstract class CaptureTest : EngineTest, IDisposable
+{
+	protected readonly StringWriter m_console = new StringWriter();
+	protected readonly List<string> m_debug = new List<string>();
+	private readonly TextWriter m_stdout = Console.Out;
+
+	protected CaptureTest()
+	{
+		Console.SetOut(m_console);
+		Application.logMessageReceived = (condition, stackTrace, type) => m_debug.Add(type + ": " + condition);
+		Configurator configurator = new Configurator();
+		configurator.Init(true);
+		Service.Set<Configurator>(configurator);
+		Cytera.LaunchPadFramework.Logger.Instance = null;
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(m_stdout);
+		Application.logMessageReceived = null;
 	}
 }

@@ -650,6 +650,7 @@ namespace Cytera.LaunchPadFramework
 
         private static void consoleLog(string text)
         {            
+            Console.WriteLine(text);
         }
 
         private static Logger m_instance = null;

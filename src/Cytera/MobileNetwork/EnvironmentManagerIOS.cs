@@ -1,0 +1,6 @@
+namespace Cytera.MobileNetwork
+{
+	public class EnvironmentManagerIOS : EnvironmentManager
+	{
+	}
+}

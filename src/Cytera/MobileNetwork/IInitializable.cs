@@ -1,0 +1,7 @@
+namespace Cytera.MobileNetwork
+{
+	public interface IInitializable
+	{
+		void Init();
+	}
+}
