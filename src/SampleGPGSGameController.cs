@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using Cytera.LaunchPadFramework;
 using Cytera.LaunchPadFramework.Glendale;
 using Cytera.MobileNetwork;
+using Utility = Cytera.LaunchPadFramework.Utility;
 using UnityEngine;
 
 /// <summary>
@@ -48,7 +49,7 @@ public class SampleGPGSGameController : MonoBehaviour
         if (configurator.IsSystemEnabled("Logger"))
         {
             IDictionary<string, object> loggerSettings = configurator.GetDictionaryForSystem("Logger");
-            var logger = new LPLogger();
+            var logger = new Logger();
             logger.Configure(loggerSettings);
         }
 

@@ -13,22 +13,6 @@ using Xunit;
 /// </summary>
 public class LaunchPadTests : CaptureTest
 {
-	protected static List<string> Run(params InitAction[] actions)
-	{
-		List<string> events = new List<string>();
-		InitManager manager = new InitManager(new EventDispatcher());
-		foreach (InitAction action in actions)
-		{
-			manager.AddInitAction(action);
-		}
-		manager.EventDispatcher.AddListener<InitStartEvent>(e => { events.Add("Init " + e.numActions); return false; });
-		manager.EventDispatcher.AddListener<InitActionStartEvent>(e => { events.Add("Start " + e.initAction.GetType().Name); return false; });
-		manager.EventDispatcher.AddListener<InitActionCompleteEvent>(e => { events.Add("Complete " + e.initAction.GetType().Name); return false; });
-		manager.EventDispatcher.AddListener<InitCompleteEvent>(e => { events.Add("Done"); return false; });
-		manager.Process();
-		return events;
-	}
-
 	[Fact]
 	public void InitManagerRunsEachActionWithItsEvents()
 	{
