@@ -1,0 +1,11 @@
+namespace GARVETEC
+{
+	public class AudioTrack
+	{
+		public enum ChannelType
+		{
+			Music,
+			SoundEffects
+		}
+	}
+}
