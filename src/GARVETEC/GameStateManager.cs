@@ -36,7 +36,13 @@ namespace GARVETEC
 			set { m_localeString = value.ToLowerInvariant(); }
 		}
 
-		public bool IsReplayKitEnabled { get; set; }
+		/// <summary>
+		/// ReplayKit is iOS's recorder; this Android build has none.
+		/// </summary>
+		public bool IsReplayKitEnabled
+		{
+			get { return false; }
+		}
 
 		/// <summary>
 		/// The locale as a culture name, as "zh-TW".

@@ -11,14 +11,12 @@ namespace Facebook.Unity
 	public enum OGActionType
 	{
 		SEND,
-		ASKFOR,
-		TURN
+		ASKFOR
 	}
 
 	public enum HttpMethod
 	{
 		GET,
-		POST,
 		DELETE
 	}
 

@@ -5,9 +5,6 @@ public class InternetReachabilityVerifier
 	public enum Status
 	{
 		Offline,
-		PendingVerification,
-		Error,
-		Mismatch,
 		NetVerified
 	}
 

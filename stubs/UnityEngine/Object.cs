@@ -32,8 +32,6 @@ namespace UnityEngine
 		private readonly List<Component> m_components = new List<Component>();
 		private bool m_activeSelf = true;
 
-		public GameObject() : this("New Game Object") {}
-
 		public GameObject(string name)
 		{
 			this.name = name;

@@ -145,7 +145,6 @@ namespace UnityEngine
 		}
 
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 
 		public Texture2D texture
 		{
