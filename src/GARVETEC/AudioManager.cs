@@ -22,11 +22,8 @@ namespace GARVETEC
 			}
 		}
 
-		private string m_musicTrack;
-
 		public void PlayMusic(string track, float volume, bool loop, float fade)
 		{
-			m_musicTrack = track;
 			Debug.Log("Music: " + track + (IsChannelMuted(AudioTrack.ChannelType.Music) ? " (muted)" : string.Empty));
 		}
 

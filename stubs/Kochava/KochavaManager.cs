@@ -1,6 +1,5 @@
 // Stand-in for the Kochava attribution plugin, an outside service that cannot be had here.
-// Configure keeps the configuration and reports, through the logger set, the app id it would use
-// on this platform.
+// Configure reports, through the logger set, the app id it would use on this platform.
 using System;
 using UnityEngine;
 
@@ -19,7 +18,6 @@ namespace Cytera.MobileNetwork
 		}
 
 		private Action<object, string, LogType> m_logger = (source, message, logType) => {};
-		private KochavaConfiguration m_configuration;
 
 		public void SetLogger(Action<object, string, LogType> logger)
 		{
@@ -28,7 +26,6 @@ namespace Cytera.MobileNetwork
 
 		public void Configure(KochavaConfiguration configuration)
 		{
-			m_configuration = configuration;
 			string appId = Application.platform == RuntimePlatform.IPhonePlayer ? configuration.KochavaAppIdIOS : configuration.KochavaAppIdAndroid;
 			m_logger(this, "Kochava app " + appId + ", incognito " + configuration.IncognitoMode + ", attribution " + configuration.RequestAttribution + ", currency " + configuration.AppCurrency, LogType.Log);
 		}
