@@ -56,7 +56,7 @@ public class RawImageUVAnimation : MonoBehaviour
 		// update it.
 		if( m_maxFrames == -1 )
 		{
-			m_maxFrames = m_horizontalSubdivisions * m_verticalSubdivisions;
+			m_maxFrames = (m_horizontalSubdivisions + 1) * (m_verticalSubdivisions + 1);
 		}
 
 		m_timeUntilNextFrame = m_secondsPerFrame;
@@ -117,10 +117,10 @@ public class RawImageUVAnimation : MonoBehaviour
 		float width = 1.0f / (m_horizontalSubdivisions + 1.0f);
 		float height = 1.0f / (m_verticalSubdivisions + 1.0f);
 		
-		float y = width - width * m_horizontalIndex;
+		float y = width * (m_horizontalSubdivisions - m_horizontalIndex);
 		float x = height * m_verticalIndex;
 		
-		Rect uvRect = new Rect( x, y, width, height );
+		Rect uvRect = new Rect( x, y, height, width );
 		m_rawImage.uvRect = uvRect;
 	}
 }

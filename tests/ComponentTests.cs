@@ -35,25 +35,30 @@ public class ComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void RawImageUVAnimationStepsTheSheetAndLoops()
+	public void RawImageUVAnimationPlaysEveryCellOfTheSheetOnceALoop()
 	{
 		GameObject gameObject;
 		RawImageUVAnimation animation = Build<RawImageUVAnimation>("Anim", out gameObject);
-		Engine.SetField(animation, "m_maxFrames", 3);
+		Engine.SetField(animation, "m_horizontalSubdivisions", 2);
+		RawImage image = gameObject.GetComponent<RawImage>();
 		List<int> frames = new List<int>();
+		List<Rect> rects = new List<Rect>();
 		int loops = 0;
-		animation.OnEnterFrame = frames.Add;
+		animation.OnEnterFrame = frame => { frames.Add(frame); rects.Add(image.uvRect); };
 		animation.OnLoopComplete += a => loops++;
 		gameObject.SetActive(true);
-		RawImage image = gameObject.GetComponent<RawImage>();
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Frame(0.2f);
+		}
 
-		Engine.Frame(0.2f);
-		Assert.Equal(new Rect(0.5f, 0.5f, 0.5f, 0.5f), image.uvRect);
-		Engine.Frame(0.2f);
-		Assert.Equal(new Rect(0f, 0f, 0.5f, 0.5f), image.uvRect);
-		Engine.Frame(0.2f);
-		Assert.Equal(new Rect(0f, 0.5f, 0.5f, 0.5f), image.uvRect);
-		Assert.Equal(new[] { 1, 2, 3, 1 }, frames);
+		float third = 1f / 3f;
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 1 }, frames);
+		Assert.Equal(new[] {
+			new Rect(0f, 2 * third, 0.5f, third), new Rect(0.5f, 2 * third, 0.5f, third),
+			new Rect(0f, third, 0.5f, third), new Rect(0.5f, third, 0.5f, third),
+			new Rect(0f, 0f, 0.5f, third), new Rect(0.5f, 0f, 0.5f, third),
+			new Rect(0f, 2 * third, 0.5f, third) }, rects);
 		Assert.Equal(1, loops);
 	}
 
