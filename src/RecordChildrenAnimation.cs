@@ -86,6 +86,11 @@ public class RecordChildrenAnimation : MonoBehaviour
 	
 	void Update ()
 	{
+		if( !m_recording )
+		{
+			return;
+		}
+
 		int num = m_children.Count;
 		for( int i=0; i<num; i++ )
 		{
@@ -109,6 +114,10 @@ public class RecordChildrenAnimation : MonoBehaviour
 	{
 		m_elapsedTime = 0.0f;
 		ClearCurves();
+		for( int i=0; i<m_children.Count; i++ )
+		{
+			m_children[i] = new TransformAnimation { t = m_children[i].t, clip = m_animationClip };
+		}
 		m_recording = true;
 	}
 	

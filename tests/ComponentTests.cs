@@ -63,7 +63,7 @@ public class ComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void RecordChildrenAnimationWritesTheChildrensCurves()
+	public void RecordChildrenAnimationWritesEachTakesCurves()
 	{
 		GameObject parent;
 		RecordChildrenAnimation recorder = Build<RecordChildrenAnimation>("Rig", out parent);
@@ -72,16 +72,21 @@ public class ComponentTests : EngineTest
 		AnimationClip clip = new AnimationClip();
 		Engine.SetField(recorder, "m_animationClip", clip);
 		parent.SetActive(true);
-
-		recorder.StartRecording();
 		Engine.Frame(0.5f);
-		child.transform.localPosition = new Vector3(3, 0, 0);
-		Engine.Frame(0.5f);
-		recorder.StopRecording();
 
-		Keyframe[] keys = clip.Curves["Arm/localPosition.x"].keys;
-		Assert.Equal(new[] { new Keyframe(0f, 0f), new Keyframe(0.5f, 3f) }, keys);
-		Assert.Equal(7, clip.Curves.Count);
+		for (int take = 1; take <= 2; take++)
+		{
+			recorder.StartRecording();
+			child.transform.localPosition = new Vector3(take, 0, 0);
+			Engine.Frame(0.5f);
+			child.transform.localPosition = new Vector3(3 * take, 0, 0);
+			Engine.Frame(0.5f);
+			recorder.StopRecording();
+			Engine.Frame(0.5f);
+
+			Assert.Equal(new[] { new Keyframe(0f, take), new Keyframe(0.5f, 3 * take) }, clip.Curves["Arm/localPosition.x"].keys);
+			Assert.Equal(7, clip.Curves.Count);
+		}
 	}
 
 	[Fact]

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's animation types: curves of keys, a clip that keeps the curves
-// set on it (Curves, for the host to read back) and the Animator component.
+// Stand-in for the Unity engine's animation types: curves of keys, a clip that keeps a copy of the
+// curves set on it (Curves, for the host to read back) and the Animator component.
 using System;
 using System.Collections.Generic;
 
@@ -41,7 +41,12 @@ namespace UnityEngine
 
 		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
 		{
-			Curves[relativePath + "/" + propertyName] = curve;
+			AnimationCurve copy = new AnimationCurve();
+			foreach (Keyframe key in curve.keys)
+			{
+				copy.AddKey(key.time, key.value);
+			}
+			Curves[relativePath + "/" + propertyName] = copy;
 		}
 
 		public void ClearCurves()
