@@ -1,7 +1,8 @@
 // The host: it does the engine's part for the game's two scenes. With no argument it runs the
-// game's start and the results screen of a finished run; with "gpgs", the Google Play Games
-// test screen.
+// game's start and the results screens of two runs, tapping only the buttons a player sees;
+// with "gpgs", the Google Play Games test screen.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using GARVETEC;
 using UnityEngine;
@@ -54,41 +55,60 @@ public static class Program
 			panel.SetActive(false);
 		}
 		LevelRecapPanel recap = PanelManager.Instance.GetPanel("LevelRecapPanel").AddComponent<LevelRecapPanel>();
-		Button continueButton = null;
-		Text[] texts = new Text[3];
+		Dictionary<string, GameObject> views = new Dictionary<string, GameObject>();
 		foreach (FieldInfo field in typeof(LevelRecapPanel).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
 		{
 			if (field.IsDefined(typeof(SerializeField)))
 			{
-				GameObject view = new GameObject(field.Name);
+				GameObject view = views[field.Name] = new GameObject(field.Name);
 				view.transform.SetParent(recap.transform);
-				object value = field.FieldType == typeof(GameObject) ? (object)view : view.AddComponent(field.FieldType);
-				Engine.SetField(recap, field.Name, value);
-				continueButton = field.Name == "m_continueButton" ? (Button)value : continueButton;
-				if (value is Text)
-				{
-					texts[Array.IndexOf(texts, null)] = (Text)value;
-				}
+				Engine.SetField(recap, field.Name, field.FieldType == typeof(GameObject) ? (object)view : view.AddComponent(field.FieldType));
 			}
 		}
+		views["m_continueButton"].transform.SetParent(views["m_continueContainer"].transform);
 		Engine.Frame();
 
 		// The age the player gave at the age gate.
 		PlayerPrefs.SetInt(AgeGateManager.USER_AGE_KEY, 30);
-		GameStats stats = GameplayManager.Instance.GameStats;
-		stats.DistanceTravelled = 12345.7f;
-		stats.HoneyDropsCollected = 42;
-		stats.Score = 98765;
-		Console.WriteLine("Run over: LevelRecapPanel.Display");
-		LevelRecapPanel.Display();
-		Console.WriteLine("Results: " + texts[0].text + " | " + texts[1].text + " | " + texts[2].text);
-
-		Console.WriteLine("Tap: Continue");
-		continueButton.onClick.Invoke();
+		EndRun(views, 12345.7f, 42, 98765);
+		for (int frame = 0; frame < 3; frame++)
+		{
+			Engine.Frame();
+		}
+		Tap(views["m_replayButton"]);
+		EndRun(views, 23456.2f, 77, 154321);
+		Tap(views["m_continueButton"]);
 		for (int frame = 0; frame < 10 && !GameplayManager.Instance.HasContinued; frame++)
 		{
 			Engine.Frame();
 		}
-		Console.WriteLine("Run continued: " + GameplayManager.Instance.HasContinued + ", results shown: " + recap.gameObject.activeSelf + ", ads left: " + WatchAdTracker.HasAvailableAds());
+		Console.WriteLine("Run continued: " + GameplayManager.Instance.HasContinued + ", results shown: " + recap.gameObject.activeSelf + ", watches recorded: " + WatchAdTracker.GetWatchTimesFromString().Count);
+	}
+
+	private static void EndRun(Dictionary<string, GameObject> views, float distance, int honeyDrops, int score)
+	{
+		GameStats stats = GameplayManager.Instance.GameStats;
+		stats.DistanceTravelled = distance;
+		stats.HoneyDropsCollected = honeyDrops;
+		stats.Score = score;
+		Console.WriteLine("Run over: LevelRecapPanel.Display");
+		LevelRecapPanel.Display();
+		Console.WriteLine("Results: " + views["m_distanceText"].GetComponent<Text>().text + " | " + views["m_honeyDropsText"].GetComponent<Text>().text
+			+ " | " + views["m_totalScoreText"].GetComponent<Text>().text + ", continue offered: " + Shown(views["m_continueButton"]));
+	}
+
+	private static bool Shown(GameObject view)
+	{
+		return view.activeInHierarchy && view.GetComponent<Button>().interactable;
+	}
+
+	/// <summary>A player taps only a button that is shown.</summary>
+	private static void Tap(GameObject view)
+	{
+		Console.WriteLine("Tap: " + view.name + (Shown(view) ? string.Empty : " (not shown, not tapped)"));
+		if (Shown(view))
+		{
+			view.GetComponent<Button>().onClick.Invoke();
+		}
 	}
 }

@@ -12,6 +12,7 @@ public class LevelRecapTests : GameTest
 	public LevelRecapTests()
 	{
 		new GameObject("Ads").AddComponent<F84MoPub>();
+		F84MoPub.initializeRewardedVideo();
 		GameObject root = new GameObject("Canvas");
 		m_panels = root.AddComponent<PanelManager>();
 		foreach (string name in new[] { "LevelRecapPanel", "StorePanel", "TitlePanel", "GameplayPanel" })

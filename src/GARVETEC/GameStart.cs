@@ -34,6 +34,7 @@ namespace GARVETEC
 			Strings.Parse(STRINGS_PATH + GameStateManager.Instance.LocaleString);
 			F84Facebook.Instance.Init();
 			new GameObject("F84MoPub").AddComponent<F84MoPub>();
+			F84MoPub.initializeRewardedVideo();
 		}
 
 		private bool OnInitStart(InitStartEvent evt)

@@ -1,6 +1,7 @@
 // Stand-in for the MoPub Android plugin, an ad service that cannot be had here. A requested ad
 // loads, and a shown one plays to its end, its callbacks reaching the game on the next frames
 // through the MoPubAndroidManager component (as the plugin's messages do); a paused video waits.
+// A rewarded video requested before initializeRewardedVideo fails to load.
 // A new manager starts the plugin afresh, as a new run of the app does.
 using System;
 using System.Collections.Generic;
@@ -13,6 +14,7 @@ public static class MoPubAndroid
 	internal static readonly HashSet<string> ReadyRewardedVideos = new HashSet<string>();
 	internal static string PlayingRewardedVideo;
 	internal static bool Paused;
+	internal static bool RewardedVideoInitialized;
 
 	public static void requestInterstitalAd(string adUnitId)
 	{
@@ -44,11 +46,17 @@ public static class MoPubAndroid
 
 	public static void initializeRewardedVideo()
 	{
+		RewardedVideoInitialized = true;
 	}
 
 	public static void requestRewardedVideo(string adUnitId, bool showPrePopup, bool showPostPopup)
 	{
 		Debug.Log("MoPub rewarded video request " + adUnitId);
+		if (!RewardedVideoInitialized)
+		{
+			Callbacks.Enqueue(() => MoPubAndroidManager.RewardedVideoLoadFailed());
+			return;
+		}
 		Callbacks.Enqueue(() =>
 		{
 			ReadyRewardedVideos.Add(adUnitId);
@@ -103,6 +111,7 @@ public class MoPubAndroidManager : MonoBehaviour
 		MoPubAndroid.ReadyRewardedVideos.Clear();
 		MoPubAndroid.PlayingRewardedVideo = null;
 		MoPubAndroid.Paused = false;
+		MoPubAndroid.RewardedVideoInitialized = false;
 	}
 
 	private void Update()
@@ -127,6 +136,7 @@ public class MoPubAndroidManager : MonoBehaviour
 	internal static void InterstitialLoaded() { Raise(onInterstitialLoadedEvent); }
 	internal static void InterstitialDismissed() { Raise(onInterstitialDismissedEvent); }
 	internal static void RewardedVideoLoaded() { Raise(onRewardedVideoLoadSuccessEvent); }
+	internal static void RewardedVideoLoadFailed() { Raise(onRewardedVideoLoadFailureEvent); }
 	internal static void RewardedVideoPlaybackError() { Raise(onRewardedVideoPlaybackErrorEvent); }
 
 	private static void Raise(Action handler)
