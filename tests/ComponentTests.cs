@@ -120,5 +120,10 @@ public class ComponentTests : EngineTest
 
 		SpriteResourceManager.LoadSprite("logo", "Images/blank.png");
 		Assert.Same(SpriteResourceManager.GetSprite("logo"), image.sprite);
+
+		gameObject.SetActive(false);
+		SpriteResourceManager.LoadSprite("logo", "Images/blank.png");
+		gameObject.SetActive(true);
+		Assert.Same(SpriteResourceManager.GetSprite("logo"), image.sprite);
 	}
 }

@@ -60,7 +60,7 @@ public class LevelRecapTests : GameTest
 	}
 
 	[Fact]
-	public void ContinueAfterTheAdLetsTheRunGoOnOnce()
+	public void ContinueAfterTheAdPlayedToItsEndLetsTheRunGoOnOnce()
 	{
 		PreloadAd();
 		LevelRecapPanel.Display();
@@ -71,6 +71,14 @@ public class LevelRecapTests : GameTest
 		Assert.True(Find("m_videoContainer").activeSelf);
 		Engine.Frame();
 		Assert.Equal(Color.white, View<RawImage>("m_videoRawImage").color);
+
+		View<Button>("m_continueButton").onClick.Invoke();
+		MoPubAndroid.CloseRewardedVideoBeforeItsEnd();
+		Engine.Frame();
+		Assert.False(GameplayManager.Instance.HasContinued);
+		Assert.True(View<Button>("m_continueButton").interactable);
+		Assert.Empty(WatchAdTracker.GetWatchTimesFromString());
+		PreloadAd();
 
 		View<Button>("m_continueButton").onClick.Invoke();
 		Assert.False(View<Button>("m_continueButton").interactable);

@@ -24,6 +24,7 @@ namespace GARVETEC
 		[SerializeField] private RawImage m_videoRawImage;
 		[SerializeField] private MediaPlayerCtrl m_mediaPlayerCtrl;
 		bool m_moPubVideoShouldPlay = false;
+		bool m_rewardReceived = false;
 
 		GameStats m_gameStats;
 
@@ -60,6 +61,7 @@ namespace GARVETEC
 			// events.
 			F84MoPub.OnRewardedVideoLoadedEvent += HandleOnRewardedVideoLoadedEvent;
 			F84MoPub.OnRewardedVideoDidDisappearEvent += HandleOnRewardedVideoDidDisappearEvent;	
+			F84MoPub.OnRewardedVideoCompletedEvent += HandleOnRewardedVideoCompletedEvent;
 			F84MoPub.OnRewardedVideoFailedToLoadEvent += HandleOnRewardedVideoFailedEvent;	
 			F84MoPub.OnRewardedVideoFailedToPlayEvent += HandleOnRewardedVideoFailedToPlayEvent;	
 
@@ -126,6 +128,7 @@ namespace GARVETEC
 		{
 			F84MoPub.OnRewardedVideoLoadedEvent -= HandleOnRewardedVideoLoadedEvent;
 			F84MoPub.OnRewardedVideoDidDisappearEvent -= HandleOnRewardedVideoDidDisappearEvent;	
+			F84MoPub.OnRewardedVideoCompletedEvent -= HandleOnRewardedVideoCompletedEvent;
 			F84MoPub.OnRewardedVideoFailedToLoadEvent -= HandleOnRewardedVideoFailedEvent;	
 			F84MoPub.OnRewardedVideoFailedToPlayEvent -= HandleOnRewardedVideoFailedToPlayEvent;	
 
@@ -227,7 +230,7 @@ namespace GARVETEC
 			if (InternetReachabilityVerifier.Instance.status == InternetReachabilityVerifier.Status.NetVerified || F84MoPub.isRewardedVideoReady(MoPubIds.LevelFailId.Get()) == true)
 			{
 				// This stops repeat taps while an ad loads or plays. Only the failed-to-load and
-				// failed-to-play handlers re-enable it.
+				// failed-to-play handlers, and an ad closed before its end, re-enable it.
 				m_continueButton.interactable = false;
 
 				if (F84MoPub.isRewardedVideoReady(MoPubIds.LevelFailId.Get()) == false)
@@ -265,13 +268,25 @@ namespace GARVETEC
 		void ShowRewardVideo()
 		{
 			CyteraMobile.CoreUnitySystems.AnalyticsManager.LogAd("rewarded_video", "Ad Colony/Level Fail", "", "offer_accepted", "");
+			m_rewardReceived = false;
             
 			F84MoPub.showRewardedVideo(MoPubIds.LevelFailId.Get());
 		}
         
         
+		void HandleOnRewardedVideoCompletedEvent(string adId, int amount)
+		{
+			m_rewardReceived = true;
+		}
+
 		void HandleOnRewardedVideoDidDisappearEvent()
 		{         
+			if (!m_rewardReceived)
+			{
+				m_continueButton.interactable = true;
+				return;
+			}
+
 			CyteraMobile.CoreUnitySystems.AnalyticsManager.LogAd("rewarded_video", "Ad Colony/Level Fail", MoPubIds.LevelFailId.Get(), "reward_received", "");
 
 			if (OnContinueEvent != null)

@@ -21,7 +21,7 @@ namespace GARVETEC
         
         /// <summary>
         /// Start takes whatever is already loaded, and the OnEnable subscription catches sprites
-        /// that load later. Loads while disabled are picked up only at the next Start.
+        /// that load later. Loads while disabled are picked up at the next OnEnable.
         /// </summary>
         private void Start()
         {
@@ -32,6 +32,7 @@ namespace GARVETEC
         private void OnEnable()
         {
             SpriteResourceManager.OnSpriteLoaded += HandleOnSpriteLoaded;
+            UpdateSprite();
         }
         
         private void OnDisable()

@@ -55,14 +55,17 @@ namespace GARVETEC
                 displayText = displayText.ToLower();
             }
 
-            // Lower-cased so "zh-TW" and "zh-tw" both match. Other locales leave lineSpacing as it
-            // is.
+            // Lower-cased so "zh-TW" and "zh-tw" both match. Other locales get the base lineSpacing
+            // back.
             switch (GameStateManager.Instance.GetDashedLocale().ToLower())
             {
                 case "zh-tw" :
                 case "zh-cn" :
                 case "ko-kr" :
                     m_text.lineSpacing = m_baseLineSpacing * 1.2f;
+                    break;
+                default :
+                    m_text.lineSpacing = m_baseLineSpacing;
                     break;
             }
             m_text.text = displayText;

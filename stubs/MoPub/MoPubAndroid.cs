@@ -1,7 +1,8 @@
 // Stand-in for the MoPub Android plugin, an ad service that cannot be had here. A requested ad
 // loads, and a shown one plays to its end, its callbacks reaching the game on the next frames
 // through the MoPubAndroidManager component (as the plugin's messages do); a paused video waits.
-// A rewarded video requested before initializeRewardedVideo fails to load.
+// A rewarded video requested before initializeRewardedVideo fails to load. The host can close a
+// playing video before its end, as the player does: it closes with no reward.
 // A new manager starts the plugin afresh, as a new run of the app does.
 using System;
 using System.Collections.Generic;
@@ -79,6 +80,12 @@ public static class MoPubAndroid
 		PlayingRewardedVideo = adUnitId;
 	}
 
+	public static void CloseRewardedVideoBeforeItsEnd()
+	{
+		PlayingRewardedVideo = null;
+		Callbacks.Enqueue(() => MoPubAndroidManager.RewardedVideoClosed());
+	}
+
 	public static void pauseRewardedVideo()
 	{
 		Paused = true;
@@ -138,6 +145,7 @@ public class MoPubAndroidManager : MonoBehaviour
 	internal static void RewardedVideoLoaded() { Raise(onRewardedVideoLoadSuccessEvent); }
 	internal static void RewardedVideoLoadFailed() { Raise(onRewardedVideoLoadFailureEvent); }
 	internal static void RewardedVideoPlaybackError() { Raise(onRewardedVideoPlaybackErrorEvent); }
+	internal static void RewardedVideoClosed() { Raise(onRewardedVideoClosedEvent); }
 
 	private static void Raise(Action handler)
 	{

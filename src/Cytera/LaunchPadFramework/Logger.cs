@@ -411,7 +411,7 @@ namespace Cytera.LaunchPadFramework
                     logtype = false;
                 }
             }
-            else if (m_logAllTypes || (!m_excludeNullObjects && (priorities & m_nullPriorityFlags) > 0))
+            else if (m_logAllTypes ? (priorities & m_logAllTypesPriorites) > 0 : (!m_excludeNullObjects && (priorities & m_nullPriorityFlags) > 0))
             {
                 logtype = true;
             }

@@ -16,7 +16,7 @@ namespace Cytera.LaunchPadFramework.Utility
 		{
 			string amountString = numberToStringFormatCode;
 
-			if (amount % 1 > 0)
+			if (amount % 1 != 0)
 			{
 				amountString += numberToStringFloatPrecisionCode;
 			}
