@@ -71,10 +71,10 @@ public class RecordChildrenAnimation : MonoBehaviour
 		}
 
 		m_children = new List<TransformAnimation>();
-		int num = transform.childCount;
+		int childCount = transform.childCount;
 		
 		// Only children present at Awake are recorded.
-		for( int i=0; i<num; i++ )
+		for( int i=0; i<childCount; i++ )
 		{
 			TransformAnimation a = new TransformAnimation();
 			a.t = transform.GetChild(i);
@@ -91,8 +91,8 @@ public class RecordChildrenAnimation : MonoBehaviour
 			return;
 		}
 
-		int num = m_children.Count;
-		for( int i=0; i<num; i++ )
+		int childCount = m_children.Count;
+		for( int i=0; i<childCount; i++ )
 		{
 			m_children[i].Sample( m_elapsedTime );
 		}
@@ -125,8 +125,8 @@ public class RecordChildrenAnimation : MonoBehaviour
 	{
 		m_recording = false;
 
-		int num = m_children.Count;
-		for( int i=0; i<num; i++ )
+		int childCount = m_children.Count;
+		for( int i=0; i<childCount; i++ )
 		{
 			m_children[i].Save();
 		}

@@ -110,8 +110,8 @@ namespace GARVETEC
 			
 			foreach(string s in watchTimeArray)
 			{
-				DateTime temp;
-				if( DateTime.TryParse(s, out temp) && ( (DateTime.Now - temp).TotalHours < HOURS_TIL_TIME_EXPIRES ) )
+				DateTime watchTime;
+				if( DateTime.TryParse(s, out watchTime) && ( (DateTime.Now - watchTime).TotalHours < HOURS_TIL_TIME_EXPIRES ) )
 					currentWatchTimes.Add(DateTime.Parse(s));
 			}
 

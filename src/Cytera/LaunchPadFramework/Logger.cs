@@ -362,7 +362,7 @@ namespace Cytera.LaunchPadFramework
         /// </param>
         public bool ShouldLogMessage(PriorityFlags priorities,  object objectToLog)
         {
-            bool logtype = false;
+            bool shouldLog = false;
 
 
             //If no console is configured for output, nothing is logged.
@@ -399,7 +399,7 @@ namespace Cytera.LaunchPadFramework
 
                 if ((priorities & priorityFlags) > 0)
                 {
-                    logtype = true;
+                    shouldLog = true;
                 }
                 
                 priorityFlags = PriorityFlags.NONE;
@@ -408,19 +408,19 @@ namespace Cytera.LaunchPadFramework
                 m_typesNotToLogMap.SafeTryGetValue(objectType, out priorityFlags);
                 if ((priorities & priorityFlags) > 0)
                 {
-                    logtype = false;
+                    shouldLog = false;
                 }
             }
             else if (m_logAllTypes ? (priorities & m_logAllTypesPriorites) > 0 : (!m_excludeNullObjects && (priorities & m_nullPriorityFlags) > 0))
             {
-                logtype = true;
+                shouldLog = true;
             }
             else if (m_excludeNullObjects && (priorities & m_nullPriorityFlags) > 0)            
             {
-                logtype = false;
+                shouldLog = false;
             }
 
-            return logtype;
+            return shouldLog;
         }
 
         /// <summary>
@@ -543,7 +543,7 @@ namespace Cytera.LaunchPadFramework
 
             string[] typeSplit = typeField.Split(':');
             string type = typeSplit[0].Trim();
-            PriorityFlags tempValues = PriorityFlags.ALL;
+            PriorityFlags flags = PriorityFlags.ALL;
 
             if (typeSplit.Length > 1)
             {
@@ -551,7 +551,7 @@ namespace Cytera.LaunchPadFramework
                 {
                     // Names are case-sensitive and may be comma-separated. A missing or unparsable
                     // part leaves ALL.
-                    tempValues = (PriorityFlags) Enum.Parse(typeof (PriorityFlags), typeSplit[1]);
+                    flags = (PriorityFlags) Enum.Parse(typeof (PriorityFlags), typeSplit[1]);
                 }
                 catch (Exception e)
                 {
@@ -559,7 +559,7 @@ namespace Cytera.LaunchPadFramework
                 }
             }
 
-            MapTypeAndFlags(type, tempValues);
+            MapTypeAndFlags(type, flags);
         }
 
         /// <summary>
