@@ -93,8 +93,8 @@ public class LocalNotificationPlugin : MonoBehaviour
             // This difference is in ticks, and new TimeSpan(long) takes ticks, so TotalSeconds
             // gives the real delay. DateTime.Now is read again here, so the result can be a
             // fraction of a second short, and the int cast truncates it.
-            long curSeconds = theScheduledTime.Ticks - DateTime.Now.Ticks;
-            scheduledTimeOfDay = new TimeSpan(curSeconds);
+            long ticks = theScheduledTime.Ticks - DateTime.Now.Ticks;
+            scheduledTimeOfDay = new TimeSpan(ticks);
             float secondsF = (float) scheduledTimeOfDay.TotalSeconds;
             seconds = (int) secondsF;
             // A target that has already passed gives 0 rather than a negative delay. This happens

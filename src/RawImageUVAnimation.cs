@@ -114,13 +114,13 @@ public class RawImageUVAnimation : MonoBehaviour
 
 	void UpdateUVs()
 	{
-		float width = 1.0f / (m_horizontalSubdivisions + 1.0f);
-		float height = 1.0f / (m_verticalSubdivisions + 1.0f);
+		float height = 1.0f / (m_horizontalSubdivisions + 1.0f);
+		float width = 1.0f / (m_verticalSubdivisions + 1.0f);
 		
-		float y = width * (m_horizontalSubdivisions - m_horizontalIndex);
-		float x = height * m_verticalIndex;
+		float y = height * (m_horizontalSubdivisions - m_horizontalIndex);
+		float x = width * m_verticalIndex;
 		
-		Rect uvRect = new Rect( x, y, height, width );
+		Rect uvRect = new Rect( x, y, width, height );
 		m_rawImage.uvRect = uvRect;
 	}
 }

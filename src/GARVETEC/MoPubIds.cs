@@ -40,9 +40,9 @@ namespace GARVETEC
 		/// </summary>
 		public static bool IsTablet()
 		{
-			float m_diagonalInches = Screen.height / Screen.dpi;
+			float heightInches = Screen.height / Screen.dpi;
 			
-			if(m_diagonalInches < 5.3)
+			if(heightInches < 5.3)
 				return false;
 			return true;
 		}
