@@ -45,7 +45,7 @@ public class SampleGPGSGameController : MonoBehaviour
         configurator.Init(false);
         Service.Set<Configurator>(configurator);
 
-        // An LPLogger is only created when the configuration enables the Logger system.
+        // A Logger is only created when the configuration enables the Logger system.
         if (configurator.IsSystemEnabled("Logger"))
         {
             IDictionary<string, object> loggerSettings = configurator.GetDictionaryForSystem("Logger");
@@ -136,9 +136,9 @@ public class SampleGPGSGameController : MonoBehaviour
             textStyle.fontSize = 40;
 
             GUILayout.BeginArea(new Rect(0, 0, Screen.width, Screen.height));
-            GUILayout.BeginHorizontal(new GUILayoutOption[]{});
+            GUILayout.BeginHorizontal();
 
-            GUILayout.BeginVertical(new GUILayoutOption[] { });
+            GUILayout.BeginVertical();
 
             GUILayout.Label("User Account", labelStyle);
 
@@ -171,7 +171,7 @@ public class SampleGPGSGameController : MonoBehaviour
             }
             GUILayout.EndVertical();
 
-            GUILayout.BeginVertical(new GUILayoutOption[] { });
+            GUILayout.BeginVertical();
             // Achievement and leaderboard controls are only drawn while signed in.
             if (m_gpgsManager.IsSignedIn())
             { 
@@ -262,7 +262,7 @@ public class SampleGPGSGameController : MonoBehaviour
 
             GUILayout.EndHorizontal();
     
-            GUILayout.BeginHorizontal(new GUILayoutOption[] { });
+            GUILayout.BeginHorizontal();
 
             // The log area sits inside the horizontal group and must be closed by EndArea before
             // EndHorizontal.
@@ -270,7 +270,7 @@ public class SampleGPGSGameController : MonoBehaviour
             m_scroll = GUILayout.BeginScrollView(m_scroll);
             // The edited text returned by TextArea is ignored. Anything typed into the log is
             // replaced on the next pass, and m_output stays the only source.
-            GUILayout.TextArea(m_output, new GUIStyle(GUI.skin.textArea), new GUILayoutOption[] { GUILayout.ExpandHeight(true) });
+            GUILayout.TextArea(m_output, new GUIStyle(GUI.skin.textArea), GUILayout.ExpandHeight(true));
             GUILayout.EndScrollView();
             
             
