@@ -26,7 +26,7 @@ namespace Cytera.LaunchPadFramework.Glendale
 		/// </summary>
 		protected float GetProgressPercentage(int currentValue, int total)
 		{
-			return 100.0f * ((float)currentValue / (float)total);
+			return 100.0f * ((float)currentValue / total);
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace Cytera.LaunchPadFramework.Glendale
 		//PRIVATE METHODS
 		protected float GetProgressPercentage(int currentValue, int total)
 		{
-			return 100.0f * ((float)currentValue / (float)total);
+			return 100.0f * ((float)currentValue / total);
 		}
 	}
 }
